@@ -620,6 +620,9 @@ public class gameConfigs : MonoBehaviour {
 	public static	string OTHER_page="otherspage";
 	public static	string ACTION_Promo="Actionpromo";
 	public static	string myReferrer=string.Empty;
+	void myreferrer(string referrer){
+		myReferrer=referrer;
+	}
 	public static	string myEmailJava = string.Empty;
 
 	public static bool ShowDiscountPopup=false;
