@@ -19,11 +19,9 @@ namespace UnityEngine {
 	}
 
 	public class GameObject : Object {
-		public string name;
 		public bool activeSelf = true;
 		List<MonoBehaviour> components = new List<MonoBehaviour>();
 		public GameObject(string name){
-			this.name = name;
 		}
 		public T AddComponent<T>() where T : MonoBehaviour, new() {
 			T component = new T();
@@ -119,7 +117,7 @@ namespace UnityEngine {
 		// Calls the named method, private ones too, when the behaviour has it; a returned IEnumerator
 		// runs as a coroutine.
 		internal static bool Call(MonoBehaviour target, string methodName, params object[] args){
-			MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo method = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if(method == null){
 				return false;
 			}
