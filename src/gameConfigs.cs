@@ -235,6 +235,15 @@ public class gameConfigs : MonoBehaviour {
 	public static int currentLevelNumberU5 = 0;
 	public GameObject updatePopup;
 	static bool isUdatePopup=false;
+	// Dotted version names compare part by part, so 1.10 is newer than 1.9; a missing part is 0.
+	static int compareVersions(string a, string b){
+		string[] pa = a.Split('.'), pb = b.Split('.');
+		for(int i=0; i<Math.Max(pa.Length, pb.Length); i++){
+			int x = i<pa.Length ? int.Parse(pa[i]) : 0, y = i<pb.Length ? int.Parse(pb[i]) : 0;
+			if(x != y) return x.CompareTo(y);
+		}
+		return 0;
+	}
 	/// <summary>
 	/// actionn must equal one of the *_page strings. Any other value records the level number and
 	/// does nothing else.
@@ -250,11 +259,11 @@ public class gameConfigs : MonoBehaviour {
 					AndroidJavaClass ajcm2 = new AndroidJavaClass("com.example.passmsg.MainActivity");			
 					string v = ajcm2.CallStatic<string>("getVersionName");
 		
-					// Both version strings go through float.Parse. A value that is not a number
-					// throws here. The popup shows at most once per run, because isUdatePopup is
-					// static.
-					Debug.Log("Renlatia versions "+float.Parse(playStoreVersion)+">"+float.Parse(v));
-					if(float.Parse(playStoreVersion) > float.Parse(v) && !isUdatePopup){
+					// Both version strings are compared part by part as whole numbers. A part that
+					// is not a number throws here. The popup shows at most once per run, because
+					// isUdatePopup is static.
+					Debug.Log("Renlatia versions "+playStoreVersion+">"+v);
+					if(compareVersions(playStoreVersion, v) > 0 && !isUdatePopup){
 						Debug.Log("Renlatia Update version Now..");
 						
 						if(updatePopup){
@@ -532,7 +541,7 @@ public class gameConfigs : MonoBehaviour {
 			if(xmlDoc.SelectNodes("gameconfigs/mg1") !=null && xmlDoc.SelectNodes("gameconfigs/mg2")!=null && xmlDoc.SelectNodes("gameconfigs/mg1")[0]!=null && xmlDoc.SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem("exitlinkto") != null){
 				if(ImageLoader.mee.isPortraitGame){
 					BribeviaMoreGames.ExitPageURL = xmlDoc.SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem ("exitlinkto").Value;
-				}else{
+				}else if(xmlDoc.SelectNodes("gameconfigs/mg2")[0]!=null && xmlDoc.SelectNodes("gameconfigs/mg2")[0].Attributes.GetNamedItem("exitlinkto") != null){
 					
 					BribeviaMoreGames.ExitPageURL = xmlDoc.SelectNodes("gameconfigs/mg2")[0].Attributes.GetNamedItem ("exitlinkto").Value;
 				}
@@ -557,8 +566,8 @@ public class gameConfigs : MonoBehaviour {
 				Screen.fullScreen=false;
 			}
 
-			LcAdDelay = float.Parse((mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lcaddelay").Value);
-			LfAdDelay= float.Parse((mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lfaddelay").Value);
+			LcAdDelay = float.Parse((mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lcaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
+			LfAdDelay= float.Parse((mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("lfaddelay").Value, System.Globalization.CultureInfo.InvariantCulture);
 
 			
 			GameConfigs2015.mee. setMoreGames();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -62,9 +63,14 @@ public class GameConfigsTests {
 	}
 
 	[Fact]
-	public void StartUpFallsBackToTheBundledSettingsAndAppliesThem(){
+	public void StartUpFallsBackToTheBundledSettingsAndAppliesThemOnACommaDecimalDevice(){
+		CultureInfo device = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		device.NumberFormat.NumberDecimalSeparator = ",";
+		device.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = device;
 		gameConfigs game = Run(null);
 		Engine.Play(1);
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Assert.Contains("Unity XMl S3 ERROR111", log.ToString());
 		Assert.Contains("Unity XMl Backup ERROR22", log.ToString());
 		Assert.Equal("https://example.com/lf4", gameConfigs.LFADD4URL);
@@ -224,7 +230,8 @@ public class GameConfigsTests {
 
 	[Fact]
 	public void MenuPageShowsTheUpdatePopupOnceForANewerStoreVersionAndKeepsTheReferrer(){
-		gameConfigs game = Run(Settings("gameversion=\"1.0\"", "gameversion=\"1.1\""));
+		gameConfigs game = Run(Settings("gameversion=\"1.0\"", "gameversion=\"1.10\""));
+		AndroidJavaClass.replies["getVersionName"] = "1.9";
 		AndroidJavaClass.replies["getReferrernow"] = "utm_source=friend";
 		Engine.Play(1);
 		game.runActions(gameConfigs.MENU_page, 1);
@@ -233,6 +240,11 @@ public class GameConfigsTests {
 		game.updatePopup.SetActive(false);
 		game.runActions(gameConfigs.MENU_page, 1);
 		Assert.False(game.updatePopup.activeSelf);
+
+		game = Run(Settings("gameversion=\"1.0\"", "gameversion=\"1.0.1\""));
+		Engine.Play(1);
+		game.runActions(gameConfigs.MENU_page, 1);
+		Assert.True(game.updatePopup.activeSelf);
 
 		game = Run(null);
 		Engine.Play(1);
