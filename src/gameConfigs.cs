@@ -448,19 +448,19 @@ public class gameConfigs : MonoBehaviour {
 			LFADD4TextureURL = nodee8.Attributes.GetNamedItem("img1").Value;
 			LFADD4URL = nodee8.Attributes.GetNamedItem("linkto").Value;
 			Debug.Log(LCADD1URL+"lcadd1"+LCADD1TextureURL+LCADD2URL+"lcadd2"+LCADD2TextureURL+LCADD3URL+"lcadd1"+LCADD3TextureURL);
-			XmlNode xmnnn = xmlDoc.SelectNodes("gameconfigs/mpad")[0];
+			XmlNode menuAdNode = xmlDoc.SelectNodes("gameconfigs/mpad")[0];
 			// Testing builds always take the menu ad. img1 is used for portrait games and img2 for
 			// landscape.
-			if (xmnnn.Attributes.GetNamedItem("need").Value == "true" || testingBuild) {
+			if (menuAdNode.Attributes.GetNamedItem("need").Value == "true" || testingBuild) {
 
 				if(ImageLoader.mee.isPortraitGame){
-					menuAdImgPath = xmnnn.Attributes.GetNamedItem("img1").Value;
+					menuAdImgPath = menuAdNode.Attributes.GetNamedItem("img1").Value;
 				}else{
-					menuAdImgPath = xmnnn.Attributes.GetNamedItem("img2").Value;
+					menuAdImgPath = menuAdNode.Attributes.GetNamedItem("img2").Value;
 				}
 				needMenuAd=true;
 				
-				menuAdClickLink = xmnnn.Attributes.GetNamedItem("linkto").Value;
+				menuAdClickLink = menuAdNode.Attributes.GetNamedItem("linkto").Value;
 				FirstURL = menuAdClickLink;
 				FirstTextureURL = menuAdImgPath;
 				print("menu link to "+menuAdClickLink);
@@ -471,25 +471,25 @@ public class gameConfigs : MonoBehaviour {
 				FirstTextureURL = menuAdImgPath;
 				print("menu link to "+menuAdClickLink);
 			
-			XmlNode nodeee2 =  xmlDoc.SelectNodes("gameconfigs/g" +gameXML_ID.ToString())[0];
+			XmlNode gameNode =  xmlDoc.SelectNodes("gameconfigs/g" +gameXML_ID.ToString())[0];
 			
 			// The "st" attribute is split on '_' and needs at least three parts: [0] menu ad text,
 			// [1] pages for the interstitial action ("0" means none), [2] pages for the Admob
 			// action. With fewer than three parts, the indexing below throws.
-			string[] dahhs = nodeee2.Attributes.GetNamedItem("st").Value.Split('_');
+			string[] stParts = gameNode.Attributes.GetNamedItem("st").Value.Split('_');
 			// Defaults are computed from the inspector AdmobTimer before the XML can override it.
 			// They are computed again below.
 			requestAt= AdmobTimer-15;
 			adshowenAt=-AdmobTimer;
 			try{
-				if(nodeee2.Attributes.GetNamedItem("adtoaddelay")!=null){
+				if(gameNode.Attributes.GetNamedItem("adtoaddelay")!=null){
 					
-					string strinn = nodeee2.Attributes.GetNamedItem("adtoaddelay").Value;
-					if(strinn!=null && strinn.Length>0){
+					string adToAdDelay = gameNode.Attributes.GetNamedItem("adtoaddelay").Value;
+					if(adToAdDelay!=null && adToAdDelay.Length>0){
 						
 						// A value that is not a number is caught and logged, and the previous
 						// AdmobTimer is kept.
-						AdmobTimer = int.Parse(strinn);
+						AdmobTimer = int.Parse(adToAdDelay);
 						
 					}
 				}
@@ -507,22 +507,22 @@ public class gameConfigs : MonoBehaviour {
 				adshowenAt=-AdmobTimer;
 			}
 			
-			if((needMenuAd && dahhs[0] != null) || testingBuild){
-				ImageLoader.mee.loadImageForMenuAd(dahhs[0], menuAdImgPath);
-				neededtext=dahhs[0];
+			if((needMenuAd && stParts[0] != null) || testingBuild){
+				ImageLoader.mee.loadImageForMenuAd(stParts[0], menuAdImgPath);
+				neededtext=stParts[0];
 
             }
 
 			//----------- MENU JOBS
 
-			if(dahhs[1] !=null && dahhs[1]!="0"){
-				checkpages(dahhs[1], ACTION_Chart);
+			if(stParts[1] !=null && stParts[1]!="0"){
+				checkpages(stParts[1], ACTION_Chart);
 			}else if(testingBuild){
 				checkpages("1", ACTION_Chart);
 			}
 		
-			if(dahhs[2] != null){					
-				checkpages(dahhs[2], ACTION_Admob);
+			if(stParts[2] != null){					
+				checkpages(stParts[2], ACTION_Admob);
 			}
 			// The rating interval is counted from the moment the settings are parsed.
 			popUpTiming=Time.time;
@@ -549,13 +549,13 @@ public class gameConfigs : MonoBehaviour {
 			}if(!needMenuAd){
 				Invoke("loadmenusomedelay", ImageLoader.mee.menuLevelLoadTime);
 			}
-			string xmlVersionss = (mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("levelxmlversion").Value;
+			string xmlVersionNew = (mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("levelxmlversion").Value;
 			string xmlVersionCurrent = PlayerPrefs.GetString("XMLVersionNew",string.Empty);
 			// A changed levelxmlversion marks the level XML for refresh and stores the new
 			// version. This means the refresh happens once per new version.
-			if(xmlVersionss != xmlVersionCurrent){
+			if(xmlVersionNew != xmlVersionCurrent){
 				GameConfigs2015.ShouldUpdateXML=true;
-				PlayerPrefs.SetString("XMLVersionNew",xmlVersionss);
+				PlayerPrefs.SetString("XMLVersionNew",xmlVersionNew);
 			}
 			GameConfigs2015.SetSkipLevel();
 			playStoreVersion = (mee.xmlDoc).SelectNodes("gameconfigs/skip")[0].Attributes.GetNamedItem("gameversion").Value;
@@ -571,22 +571,21 @@ public class gameConfigs : MonoBehaviour {
 
 			
 			GameConfigs2015.mee. setMoreGames();
-			XmlNode ccc =  (mee.xmlDoc).SelectNodes("gameconfigs/skip")[0];
+			XmlNode skipNode =  (mee.xmlDoc).SelectNodes("gameconfigs/skip")[0];
 			// The value must have at least two characters to replace the list. Each part split on
 			// '_' must be an integer, or int.Parse throws.
-			if(ccc.Attributes.GetNamedItem("subcribeon") != null && ccc.Attributes.GetNamedItem("subcribeon").Value.Length>1){
-				string strrr = ccc.Attributes.GetNamedItem("subcribeon").Value;
-				string[] tennsubDD = strrr.Split('_');
+			if(skipNode.Attributes.GetNamedItem("subcribeon") != null && skipNode.Attributes.GetNamedItem("subcribeon").Value.Length>1){
+				string[] subscribeLevels = skipNode.Attributes.GetNamedItem("subcribeon").Value.Split('_');
 				mee.SubscribePopupInThisLevels=new List<int>();
-				for(int dd=0; dd<tennsubDD.Length; dd++){
-					mee.SubscribePopupInThisLevels.Add(int.Parse(tennsubDD[dd]));
+				for(int i=0; i<subscribeLevels.Length; i++){
+					mee.SubscribePopupInThisLevels.Add(int.Parse(subscribeLevels[i]));
 				}
 			}
 			// An empty value resets the share reward to 0. A missing attribute leaves the current
 			// value unchanged.
-			if(ccc.Attributes.GetNamedItem("fbcoinsgive") != null ){
-				if(ccc.Attributes.GetNamedItem("fbcoinsgive").Value.Length>0){
-					isFBShareCoinsGive = int.Parse(ccc.Attributes.GetNamedItem("fbcoinsgive").Value);
+			if(skipNode.Attributes.GetNamedItem("fbcoinsgive") != null ){
+				if(skipNode.Attributes.GetNamedItem("fbcoinsgive").Value.Length>0){
+					isFBShareCoinsGive = int.Parse(skipNode.Attributes.GetNamedItem("fbcoinsgive").Value);
 				}else{
 					isFBShareCoinsGive = 0;
 				}
