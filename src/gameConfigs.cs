@@ -156,7 +156,7 @@ public class gameConfigs : MonoBehaviour {
 			
 		}
 	}
-	void showAbMobAdFinal5(){
+	void showAdmobAd(){
 		// An ad may show only when AdmobTimer seconds have passed since the last one and the
 		// no-ads flag is not "true". adshowenAt starts at -AdmobTimer, so the first call can show
 		// an ad at once.
@@ -216,7 +216,7 @@ public class gameConfigs : MonoBehaviour {
 		new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic("LOADADMOB");
 		print ("prirovex requesteddd admob...");
 	}
-	void forRateCheck(){
+	void checkBackKey(){
 		if(Input.GetKeyDown(KeyCode.Escape) && !IsSubscribePopupOpened) {
 			print("done");
 		}
@@ -234,7 +234,7 @@ public class gameConfigs : MonoBehaviour {
 	}
 	public static int currentLevelNumberU5 = 0;
 	public GameObject updatePopup;
-	static bool isUdatePopup=false;
+	static bool isUpdatePopupShown=false;
 	// Dotted version names compare part by part, so 1.10 is newer than 1.9; a missing part is 0.
 	static int compareVersions(string a, string b){
 		string[] pa = a.Split('.'), pb = b.Split('.');
@@ -256,19 +256,18 @@ public class gameConfigs : MonoBehaviour {
 			
 				Analytics.gua.sendEventHit("pagesn","Menu");
 				if(firstTimeAdmob){
-					AndroidJavaClass ajcm2 = new AndroidJavaClass("com.example.passmsg.MainActivity");			
-					string v = ajcm2.CallStatic<string>("getVersionName");
+					string appVersion = new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic<string>("getVersionName");
 		
 					// Both version strings are compared part by part as whole numbers. A part that
 					// is not a number throws here. The popup shows at most once per run, because
-					// isUdatePopup is static.
-					Debug.Log("Renlatia versions "+playStoreVersion+">"+v);
-					if(compareVersions(playStoreVersion, v) > 0 && !isUdatePopup){
+					// isUpdatePopupShown is static.
+					Debug.Log("Renlatia versions "+playStoreVersion+">"+appVersion);
+					if(compareVersions(playStoreVersion, appVersion) > 0 && !isUpdatePopupShown){
 						Debug.Log("Renlatia Update version Now..");
 						
 						if(updatePopup){
 							updatePopup.SetActive(true);
-							isUdatePopup=true;
+							isUpdatePopupShown=true;
 							
 						}
 						
@@ -321,14 +320,14 @@ public class gameConfigs : MonoBehaviour {
 			if(actionn == ACTION_Admob){
 				if(!needAdRotation){
 					Debug.Log("Renlatia no Rotation Ads");
-					showAbMobAdFinal5();
+					showAdmobAd();
 				}else{
 					Debug.Log("Renlatia in Rotation Mode="+nextRotAdIs);
 					// Rotation mode alternates between the two paths. State 1 tries Admob. State 2
 					// shows the interstitial once the same AdmobTimer gap has passed, then goes
 					// back to 1.
 					if(nextRotAdIs==1){
-						showAbMobAdFinal5();
+						showAdmobAd();
 					}else if(nextRotAdIs==2 && Time.time>adshowenAt+AdmobTimer){
 						// In testing builds the interstitial shows even when the no-ads flag is
 						// set.
@@ -613,7 +612,7 @@ public class gameConfigs : MonoBehaviour {
 		}
 	}
 	void Update(){
-		forRateCheck();
+		checkBackKey();
 		
 	}
 	public static List<string>MENUfs=new List<string>();
