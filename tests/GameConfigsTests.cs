@@ -122,7 +122,7 @@ public class GameConfigsTests {
 		Run(Settings());
 		Engine.Play(3.125f);
 		Assert.Null(Application.loadedLevelName);
-		Engine.Play(0.125f);
+		Engine.Play(Engine.step);
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Engine.Play(12);
 		Assert.Equal(1, Count("Loaded scene Menu"));
@@ -134,7 +134,7 @@ public class GameConfigsTests {
 		game.xmlNameInResouse = "missing";
 		Engine.Play(9.875f);
 		Assert.Null(Application.loadedLevelName);
-		Engine.Play(0.125f);
+		Engine.Play(Engine.step);
 		Assert.Contains("-- Loading next scene forcefully", log.ToString());
 		Assert.Equal(1, Count("Loaded scene Menu"));
 		Assert.Empty(gameConfigs.MENUfs);
@@ -161,7 +161,7 @@ public class GameConfigsTests {
 		Assert.Equal(1, Calls("SHOWADMOB"));
 		Engine.Play(44.875f);
 		Assert.Equal(0, Calls("LOADADMOB"));
-		Engine.Play(0.125f);
+		Engine.Play(Engine.step);
 		Assert.Equal(1, Calls("LOADADMOB"));
 
 		Run(null).ratingTimeInSec = 10;
@@ -327,7 +327,7 @@ public class GameConfigsTests {
 		Assert.Equal("Play our new game", ImageLoader.mee.menuAdText);
 		Assert.Equal(picture, gameConfigs.FirstTextureURL);
 		Assert.Null(Application.loadedLevelName);
-		Engine.Play(0.125f);
+		Engine.Play(Engine.step);
 		Assert.Equal("Menu", Application.loadedLevelName);
 		ImageLoader.mee.menuAdTexture = null;
 		gameConfigs.imageloader();
